@@ -22,7 +22,8 @@ namespace com.selredor.salvation.scene.chapterselectscene
         // Use this for initialization
         void Start()
         {
-
+            //已看过教学则不再显示
+            if ((bool)GlobalManager.Instance().SaveData["isShowTutorial"]) gameObject.SetActive(false);
         }
 
         // Update is called once per frame
