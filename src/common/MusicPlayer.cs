@@ -16,7 +16,7 @@ namespace com.selredor.salvation.common
         private static MusicPlayer _Instance;
 
         /// <summary>
-        /// 是否停止音乐
+        /// 是否停止音乐，创建时取自存档的"music"
         /// </summary>
         public bool IsStopMusic;
 
@@ -32,6 +32,7 @@ namespace com.selredor.salvation.common
                     DontDestroyOnLoad(player);
                     _Instance = player.AddComponent<MusicPlayer>();
                     _Instance._AudioSource = player.AddComponent<AudioSource>();
+                    _Instance.IsStopMusic = !(bool)GlobalManager.Instance().SaveData["music"];
                 }
                 return _Instance;
             }
@@ -42,7 +43,7 @@ namespace com.selredor.salvation.common
         /// </summary>
         public void Play(MUSIC music)
         {
-            if (IsStopMusic || !(bool)GlobalManager.Instance().SaveData["music"])
+            if (IsStopMusic)
             {
                 return;
             }
