@@ -12,11 +12,12 @@ namespace Tests
 
         public static string Today => DateTime.Now.ToString("yyyy-MM-dd");
 
-        public static string NewFolder() => Path.Combine(Path.GetTempPath(), "salvation-test-" + Guid.NewGuid().ToString("N"));
+        public static string NewFolder() => Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>Runs the script (one command a line) on the save given, or on none; returns all the host printed.</summary>
         public static string Run(string script, string save = null, string folder = null)
         {
+            bool own = folder == null;
             folder ??= NewFolder();
             Directory.CreateDirectory(folder);
             if (save != null) File.WriteAllText(Path.Combine(folder, "save.json"), save);
@@ -33,6 +34,7 @@ namespace Tests
             process.StandardInput.Close();
             string output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
+            if (own) Directory.Delete(folder, true);
             return output;
         }
 
