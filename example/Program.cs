@@ -113,17 +113,14 @@ namespace example
 
         private static void Set(string name, string member, string value)
         {
-            var go = Find(name);
-            var script = Script(go, t => t.GetField(member) != null || t.GetProperty(member) != null, member);
+            var script = Script(Find(name), t => t.GetField(member) != null, member);
             var field = script.GetType().GetField(member);
-            if (field != null) field.SetValue(script, Value(field.FieldType, value));
-            else script.GetType().GetProperty(member).SetValue(script, Value(script.GetType().GetProperty(member).PropertyType, value));
+            field.SetValue(script, Value(field.FieldType, value));
         }
 
         /// <summary>A command's word as the type a script expects: a number, a bool, text, an object's Transform or "x,y,z".</summary>
         private static object Value(Type type, string text)
         {
-            if (text == "null") return null;
             if (type == typeof(Transform)) return Find(text).transform;
             if (type == typeof(Vector3))
             {

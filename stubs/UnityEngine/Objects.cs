@@ -13,20 +13,16 @@ namespace UnityEngine
         internal bool _Destroyed;
 
         /// <summary>Keeps a root object when the next scene loads.</summary>
-        public static void DontDestroyOnLoad(Object target)
+        public static void DontDestroyOnLoad(GameObject target)
         {
-            if (target is GameObject go) go._Kept = true;
-            else if (target is Component c) c.gameObject._Kept = true;
+            target._Kept = true;
         }
 
-        public static void Destroy(Object target)
+        /// <summary>Removes a component from its object.</summary>
+        public static void Destroy(Component target)
         {
-            if (target is GameObject go) Engine.DestroyObject(go);
-            else if (target is Component c && !c._Destroyed)
-            {
-                c._Destroyed = true;
-                c.gameObject._Components.Remove(c);
-            }
+            target._Destroyed = true;
+            target.gameObject._Components.Remove(target);
         }
 
         // As in the engine, a destroyed object compares equal to null.
@@ -127,12 +123,10 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
-
         internal bool _Awoken;
         internal bool _Started;
 
-        public bool isActiveAndEnabled => enabled && !_Destroyed && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => !_Destroyed && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

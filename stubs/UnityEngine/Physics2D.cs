@@ -25,7 +25,7 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
             Engine.Objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
                 .Select(o => o.GetComponent<Collider2D>())
-                .Where(c => c != null && c.enabled && c.Touches(point, radius))
+                .Where(c => c != null && c.Touches(point, radius))
                 .ToArray();
     }
 
@@ -47,7 +47,7 @@ namespace UnityEngine
                 foreach (var o in Engine.Objects.Where(o => o != gameObject && o.activeInHierarchy))
                 {
                     var c = o.GetComponent<Collider2D>();
-                    if (c == null || !c.enabled || c.isTrigger) continue;
+                    if (c == null || c.isTrigger) continue;
                     Vector3 p = c.transform.position;
                     float top = p.y + c.size.y / 2;
                     bool across = Math.Abs(to.x - p.x) < half.x + c.size.x / 2;
