@@ -94,9 +94,9 @@ namespace example
             return target.gameObject;
         }
 
-        private static MonoBehaviour Script(GameObject go, Func<Type, bool> has, string member)
+        private static Behaviour Script(GameObject go, Func<Type, bool> has, string member)
         {
-            return go.GetComponents<MonoBehaviour>().FirstOrDefault(s => has(s.GetType()))
+            return go.GetComponents<Behaviour>().FirstOrDefault(s => has(s.GetType()))
                 ?? throw new ArgumentException(go.name + " has no script with " + member);
         }
 

@@ -31,9 +31,10 @@ namespace Tests
         [Fact]
         public void J18_HeroRunsSlowsToAStopJumpsFromTheGroundAndIgnoresInputWithoutControl()
         {
-            var output = InLevel("right; wait 1; show WaterMan/Body; stop; wait 1; show WaterMan/Body; jump; wait 0.3; show WaterMan/Body; wait 0.1; jump; wait 0.2; show WaterMan/Body; wait 2; set WaterMan IsNotControll true; left; jump; wait 1; show WaterMan/Body");
+            var output = InLevel("right; wait 1; show WaterMan/Body; stop; wait 1; show WaterMan/Body; wait 1; call WaterMan/Body GetInteger state; jump; wait 0.3; show WaterMan/Body; wait 0.1; jump; wait 0.2; show WaterMan/Body; wait 2; set WaterMan IsNotControll true; left; jump; wait 1; show WaterMan/Body");
             Assert.Contains("Body on (3.00, 0.50)", output);
             Assert.Contains("Body on (3.54, 0.50)", output);
+            Assert.Contains("GetInteger state\nreturns 0", output);
             Assert.Contains("Body on (3.54, 2.13)", output);
             Assert.Contains("Body on (3.54, 2.88)", output);
             Assert.EndsWith("Body on (3.54, 0.50)\n", output);

@@ -153,9 +153,10 @@ namespace com.selredor.salvation.scene.chapterselectscene
                 // other form, or a negative count, falls through to the ad.
                 if (GlobalManager.Instance().SaveData["addEnergyCount"].ToString().Equals("0"))
                 {
-                    // Only Message1 is hidden before Message5 is shown, so Message2 to Message4
-                    // keep whatever state an earlier path left them in.
                     Manager.Instance().NoPowerDialog.Find("Message1").gameObject.SetActive(false);
+                    Manager.Instance().NoPowerDialog.Find("Message2").gameObject.SetActive(false);
+                    Manager.Instance().NoPowerDialog.Find("Message3").gameObject.SetActive(false);
+                    Manager.Instance().NoPowerDialog.Find("Message4").gameObject.SetActive(false);
                     Manager.Instance().NoPowerDialog.Find("Message5").gameObject.SetActive(true);
                     Manager.Instance().NoPowerDialog.gameObject.SetActive(true);
                     return;
@@ -200,6 +201,9 @@ namespace com.selredor.salvation.scene.chapterselectscene
                 if (GlobalManager.Instance().SaveData["addEnergyCount"].ToString().Equals("0"))
                 {
                     Manager.Instance().NoPowerDialog.Find("Message1").gameObject.SetActive(false);
+                    Manager.Instance().NoPowerDialog.Find("Message2").gameObject.SetActive(false);
+                    Manager.Instance().NoPowerDialog.Find("Message3").gameObject.SetActive(false);
+                    Manager.Instance().NoPowerDialog.Find("Message4").gameObject.SetActive(false);
                     Manager.Instance().NoPowerDialog.Find("Message5").gameObject.SetActive(true);
                     Manager.Instance().NoPowerDialog.gameObject.SetActive(true);
                     return;

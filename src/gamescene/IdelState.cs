@@ -39,11 +39,11 @@ namespace com.selredor.salvation.scene.gamescene
             }
             else if (currentX > 0)
             {
-                // Each frame keeps nine tenths of the speed, e.g. 5 becomes 4.5, then 4.05. The
-                // clamp stops it crossing zero, and the idle animation (state 0) is set only when
-                // the speed comes out as exactly 0.
+                // Each frame keeps nine tenths of the speed, e.g. 5 becomes 4.5, then 4.05. That
+                // never reaches 0 by itself, so a speed under 0.01 is taken as 0, and the idle
+                // animation (state 0) is set then.
                 currentX = _RigidBody.velocity.x - (_RigidBody.velocity.x / 10f);
-                currentX = currentX < 0 ? 0 : currentX;
+                currentX = currentX < 0.01f ? 0 : currentX;
                 _RigidBody.velocity = new Vector2 (currentX, _RigidBody.velocity.y);
                 if (currentX == 0)
                 {
@@ -53,9 +53,9 @@ namespace com.selredor.salvation.scene.gamescene
             else
             {
                 // Mirror of the rightward case. A negative speed shrinks toward zero and is
-                // clamped so it never turns positive.
+                // taken as 0 above -0.01.
                 currentX = _RigidBody.velocity.x - (_RigidBody.velocity.x / 10f);
-                currentX = currentX > 0 ? 0 : currentX;
+                currentX = currentX > -0.01f ? 0 : currentX;
                 _RigidBody.velocity = new Vector2 (currentX, _RigidBody.velocity.y);
                 if (currentX == 0)
                 {

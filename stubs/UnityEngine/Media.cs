@@ -11,6 +11,8 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) => _Integers[name] = value;
 
+        public int GetInteger(string name) => _Integers.TryGetValue(name, out int value) ? value : 0;
+
         /// <summary>Every clip lasts one second: normalizedTime is the scaled seconds since the object was last shown.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = _Time };
 
