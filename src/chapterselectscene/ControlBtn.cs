@@ -360,7 +360,11 @@ namespace com.selredor.salvation.scene.chapterselectscene
                 {
                     if (flag && flag2 && flag1)
                     {
+                        Manager.Instance().NoPowerDialog.Find("Message1").gameObject.SetActive(false);
+                        Manager.Instance().NoPowerDialog.Find("Message2").gameObject.SetActive(false);
+                        Manager.Instance().NoPowerDialog.Find("Message3").gameObject.SetActive(false);
                         Manager.Instance().NoPowerDialog.Find("Message4").gameObject.SetActive(true);
+                        Manager.Instance().NoPowerDialog.Find("Message5").gameObject.SetActive(false);
                         Manager.Instance().NoPowerDialog.gameObject.SetActive(true);
                     }
 
@@ -376,6 +380,9 @@ namespace com.selredor.salvation.scene.chapterselectscene
             {
                 Manager.Instance().NoPowerDialog.Find("Message1").gameObject.SetActive(true);
                 Manager.Instance().NoPowerDialog.Find("Message2").gameObject.SetActive(false);
+                Manager.Instance().NoPowerDialog.Find("Message3").gameObject.SetActive(false);
+                Manager.Instance().NoPowerDialog.Find("Message4").gameObject.SetActive(false);
+                Manager.Instance().NoPowerDialog.Find("Message5").gameObject.SetActive(false);
                 Manager.Instance().NoPowerDialog.gameObject.SetActive(true);
             }
             else
