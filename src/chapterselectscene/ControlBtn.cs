@@ -290,59 +290,56 @@ namespace com.selredor.salvation.scene.chapterselectscene
             }
             // Relies on the UpdatePosition target having a child named "Chapter" with a Chapter
             // component; Find returns null otherwise and the next line throws.
-            Transform Location = GetComponent<UpdatePosition>().Target.Find("Chapter");
+            Transform chapter = GetComponent<UpdatePosition>().Target.Find("Chapter");
             // A locked chapter keeps its normal image; the locked message is handled on release.
-            if (Location.GetComponent<Chapter>().Lock.gameObject.activeSelf)
+            if (chapter.GetComponent<Chapter>().Lock.gameObject.activeSelf)
             {
                 return;
             }
-            Location.GetComponent<Chapter>().ButtonImageNormal.gameObject.SetActive(false);
-            Location.GetComponent<Chapter>().ButtonImagePress.gameObject.SetActive(true);
+            chapter.GetComponent<Chapter>().ButtonImageNormal.gameObject.SetActive(false);
+            chapter.GetComponent<Chapter>().ButtonImagePress.gameObject.SetActive(true);
         }
 
         private void ChapterBtn_PressUp()
         {
             // Press and release locate the chapter the same way, so the pressed image set in
             // ChapterBtn_Press is always restored here for unlocked chapters.
-            Transform Location = GetComponent<UpdatePosition>().Target.Find("Chapter");
-            if (Location.GetComponent<Chapter>().Lock.gameObject.activeSelf)
+            Transform chapter = GetComponent<UpdatePosition>().Target.Find("Chapter");
+            if (chapter.GetComponent<Chapter>().Lock.gameObject.activeSelf)
             {
                 //解析当前需不需要解锁界面
-                string targetChapterID = (int.Parse(Location.GetComponent<Chapter>().ChaperID) - 1).ToString();
+                string targetChapterID = (int.Parse(chapter.GetComponent<Chapter>().ChaperID) - 1).ToString();
                 int levelListSize = LevelManager.Instance().GetChapterByChapterID(targetChapterID).Level.Count;
-                bool flag = false;
-                bool flag1 = false;
-                bool flag2 = false;
-                // flag: the previous chapter has an unlock entry; flag1: all of its targets are
-                // collected (targetCount equals getTarget length); flag2: every level of it is
-                // cleared (sub length equals its level count).
+                bool previousChapterUnlocked = false;
+                bool allTargetsCollected = false;
+                bool allLevelsCleared = false;
                 for (int i = 0; i < GlobalManager.Instance().SaveData["unlock"].Count; i++)
                 {
                     JsonData json = GlobalManager.Instance().SaveData["unlock"][i];
                     if (json["name"].Equals(targetChapterID))
                     {
-                        flag = true;
+                        previousChapterUnlocked = true;
                         int targetSize = int.Parse(json["targetCount"].ToString());
                         int currentSize = json["getTarget"].Count;
                         Debug.Log("上一章节是" + targetChapterID + ",目标数量是" + targetSize + ",当前获得" + currentSize);
                         if (targetSize == currentSize)
                         {
-                            flag1 = true;
+                            allTargetsCollected = true;
                         }
 
                         int subSize = json["sub"].Count;
                         Debug.Log("通了" + subSize + "关");
                         if (levelListSize == subSize)
                         {
-                            flag2 = true;
+                            allLevelsCleared = true;
                         }
                         break;
                     }
                 }
 
-                Debug.Log(flag + "&&" + flag2 + "&&" + flag1);
+                Debug.Log(previousChapterUnlocked + "&&" + allLevelsCleared + "&&" + allTargetsCollected);
                 //允许解锁、关卡数量相同、暂未解锁其他图片
-                if (flag && flag2 && !flag1)
+                if (previousChapterUnlocked && allLevelsCleared && !allTargetsCollected)
                 {
                     //父章节
                     Manager.Instance().NoPowerDialog.Find("Message1").gameObject.SetActive(false);
@@ -356,9 +353,9 @@ namespace com.selredor.salvation.scene.chapterselectscene
 
                 // Only chapter "3" gives Message4 when everything in chapter 2 is done; other
                 // locked chapters with all conditions met show nothing.
-                if (Location.GetComponent<Chapter>().ChaperID == "3")
+                if (chapter.GetComponent<Chapter>().ChaperID == "3")
                 {
-                    if (flag && flag2 && flag1)
+                    if (previousChapterUnlocked && allLevelsCleared && allTargetsCollected)
                     {
                         Manager.Instance().NoPowerDialog.Find("Message1").gameObject.SetActive(false);
                         Manager.Instance().NoPowerDialog.Find("Message2").gameObject.SetActive(false);
@@ -372,8 +369,8 @@ namespace com.selredor.salvation.scene.chapterselectscene
                 // A locked chapter never starts, whatever message was shown.
                 return;
             }
-            Location.GetComponent<Chapter>().ButtonImageNormal.gameObject.SetActive(true);
-            Location.GetComponent<Chapter>().ButtonImagePress.gameObject.SetActive(false);
+            chapter.GetComponent<Chapter>().ButtonImageNormal.gameObject.SetActive(true);
+            chapter.GetComponent<Chapter>().ButtonImagePress.gameObject.SetActive(false);
             // Only exactly zero energy blocks entry; any other value stores the chapter ID and
             // fades out, so the ID must be set before FadeOut.
             if (EnergySystem.Instance().Energy == 0)
@@ -387,7 +384,7 @@ namespace com.selredor.salvation.scene.chapterselectscene
             }
             else
             {
-                GlobalManager.Instance().CurrentChapterID = Location.GetComponent<Chapter>().ChaperID;
+                GlobalManager.Instance().CurrentChapterID = chapter.GetComponent<Chapter>().ChaperID;
                 Manager.Instance().FadeOut();
             }
         }
@@ -462,7 +459,7 @@ namespace com.selredor.salvation.scene.chapterselectscene
 
         private void TestUnlock()
         {
-            bool flag = false;
+            bool isUnlocked = false;
             // Adds the chapter "2" unlock entry only when none exists, so repeated taps never
             // duplicate it; the caller then reloads the scene to show the change.
             for (int i = 0; i < GlobalManager.Instance().SaveData["unlock"].Count; i++)
@@ -470,11 +467,11 @@ namespace com.selredor.salvation.scene.chapterselectscene
                 JsonData json = GlobalManager.Instance().SaveData["unlock"][i];
                 if (json["name"].Equals("2"))
                 {
-                    flag = true;
+                    isUnlocked = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!isUnlocked)
             {
                 // The entry has the shape ChapterBtn_PressUp reads: "sub" and "getTarget" as
                 // arrays and "targetCount" as a number.
