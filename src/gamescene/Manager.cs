@@ -179,16 +179,16 @@ namespace com.selredor.salvation.scene.gamescene
                 {
                     if (GlobalManager.Instance().SaveData["unlock"][i]["name"].Equals(GlobalManager.Instance().CurrentChapterID))
                     {
-                        bool b = false;
+                        bool isUnlocked = false;
                         foreach (JsonData j in GlobalManager.Instance().SaveData["unlock"][i]["sub"])
                         {
                             if (j.Equals(nextLevel))
                             {
-                                b = true;
+                                isUnlocked = true;
                                 break;
                             }
                         }
-                        if (!b)
+                        if (!isUnlocked)
                         {
                             _IsTheLastLevel = true;
                         }
@@ -268,11 +268,11 @@ namespace com.selredor.salvation.scene.gamescene
             GlobalManager.Instance().IsGetTargetObj = false;
             // The shown level is "<chapter>-<level>" from the scene name, for example "1-3".
             LevelUI.text = LocalizationUtil.Instance().GetText("GameSceneLevel") + _SceneName.Split('_')[1] + "-" + _SceneName.Split('_')[2];
-            GameObject[] tempClocks = GameObject.FindGameObjectsWithTag("Clock");
+            GameObject[] clockObjects = GameObject.FindGameObjectsWithTag("Clock");
             _Clocks = new List<Transform>();
-            foreach (GameObject temp in tempClocks)
+            foreach (GameObject clock in clockObjects)
             {
-                _Clocks.Add(temp.transform);
+                _Clocks.Add(clock.transform);
             }
             for (int i = 0; i < GlobalManager.Instance().SaveData["unlock"].Count; i++)
             {
@@ -524,17 +524,17 @@ namespace com.selredor.salvation.scene.gamescene
                     if (GlobalManager.Instance().SaveData["unlock"][i]["name"].Equals(GlobalManager.Instance().CurrentChapterID))
                     {
                         Debug.Log("查询是否已解锁" + nextLevel);
-                        bool b = false;
+                        bool isUnlocked = false;
                         foreach (JsonData j in GlobalManager.Instance().SaveData["unlock"][i]["sub"])
                         {
                             if (j.Equals(nextLevel))
                             {
                                 Debug.Log(nextLevel + "已解锁");
-                                b = true;
+                                isUnlocked = true;
                                 break;
                             }
                         }
-                        if (!b)
+                        if (!isUnlocked)
                         {
                             Debug.Log("增加解锁记录" + nextLevel);
                             GlobalManager.Instance().SaveData["unlock"][i]["sub"].Add(nextLevel);
@@ -588,7 +588,7 @@ namespace com.selredor.salvation.scene.gamescene
             PauseCanvas.gameObject.SetActive(false);
         }
         /// <summary>
-        /// Not used by the code shown.
+        /// Not used.
         /// </summary>
         private static System.Action _Callback;
         /// <summary>
