@@ -62,7 +62,7 @@ namespace com.selredor.salvation.scene.chapterselectscene{
 
         // Use this for initialization
         void Start () {
-            // The countdown starts at one full interval; the shown code keeps it in whole seconds.
+            // The countdown starts at one full interval; it is kept in whole seconds.
             _CountDownTime = EnergySystem.Instance().ReplenishInterval;
             UpdateUI(EnergySystem.Instance().Energy);
         }
@@ -150,13 +150,13 @@ namespace com.selredor.salvation.scene.chapterselectscene{
         private void UpdateCountDownTime() {
 
             //时
-            var hour = System.Convert.ToInt16(_CountDownTime / 3600);
+            var hour = _CountDownTime / 3600;
 
             //分
-            var minute = System.Convert.ToInt16((_CountDownTime % 3600) / 60);
+            var minute = (_CountDownTime % 3600) / 60;
 
             //秒
-            var second = System.Convert.ToInt16((_CountDownTime % 3600) % 60);
+            var second = (_CountDownTime % 3600) % 60;
 
             // Parts are not zero-padded: 3725 seconds shows as "1:2:5".
             CountDown.Find("Time").GetComponent<Text>().text = hour + ":" + minute + ":" + second;

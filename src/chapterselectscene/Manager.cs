@@ -103,7 +103,7 @@ namespace com.selredor.salvation.scene.chapterselectscene {
                         SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
                     }else {
                         GlobalManager.Instance().SaveData["date"] = systemDateString;
-                        GlobalManager.Instance().SaveData["addEnergyCount"] = int.Parse("10") - 1;
+                        GlobalManager.Instance().SaveData["addEnergyCount"] = 10 - 1;
                         SaveFileUtil.Instance().Save(GlobalManager.Instance().SaveData);
                     }
 
