@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.selredor.salvation.common;
+using com.selredor.utils;
 
 namespace com.selredor.salvation.scene.levelselectscene
 {
@@ -16,7 +17,7 @@ namespace com.selredor.salvation.scene.levelselectscene
             UnlockLevel,
         }
 
-        public Button.BTN_TYPE BtnType;
+        public BTN_TYPE BtnType;
 
         // Use this for initialization
         private void Start()
@@ -31,24 +32,24 @@ namespace com.selredor.salvation.scene.levelselectscene
         public void OnClick()
         {
             // 播放音效
-            if (this.GetComponent<AudioSource>() != null)
+            if (GetComponent<AudioSource>() != null)
             {
                 // This cast throws if the save data has no sound entry or it is not a bool.
                 if ((bool)GlobalManager.Instance().SaveData["sound"])
                 {
-                    this.GetComponent<AudioSource>().Play();
+                    GetComponent<AudioSource>().Play();
                 }
             }
-            switch (this.BtnType)
+            switch (BtnType)
             {
-                case Button.BTN_TYPE.Back:
-                    this.Back();
+                case BTN_TYPE.Back:
+                    Back();
                     break;
-                case Button.BTN_TYPE.ShowTarget:
-                    this.ShowTarget();
+                case BTN_TYPE.ShowTarget:
+                    ShowTarget();
                     break;
-                case Button.BTN_TYPE.UnlockLevel:
-                    this.ShowAD();
+                case BTN_TYPE.UnlockLevel:
+                    ShowAD();
                     break;
             }
 
@@ -72,13 +73,13 @@ namespace com.selredor.salvation.scene.levelselectscene
         {
 
             //优先展示视频广告，视频广告未加载则尝试加载插屏
-            if (com.selredor.utils.ADUtil.Instance().IsAdReady(com.selredor.utils.ADUtil.AD_TYPE.Video))
+            if (ADUtil.Instance().IsAdReady(ADUtil.AD_TYPE.Video))
             {
-                com.selredor.utils.ADUtil.Instance().ShowVideoAD(com.selredor.utils.ADUtil.AD_STYLE.UnlockLevel);
+                ADUtil.Instance().ShowVideoAD(ADUtil.AD_STYLE.UnlockLevel);
             }
-            else if (com.selredor.utils.ADUtil.Instance().IsAdReady(com.selredor.utils.ADUtil.AD_TYPE.FullScreen))
+            else if (ADUtil.Instance().IsAdReady(ADUtil.AD_TYPE.FullScreen))
             {
-                com.selredor.utils.ADUtil.Instance().ShowFullScreenAD(com.selredor.utils.ADUtil.AD_STYLE.UnlockLevel);
+                ADUtil.Instance().ShowFullScreenAD(ADUtil.AD_STYLE.UnlockLevel);
             }
 
         }

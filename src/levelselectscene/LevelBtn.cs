@@ -26,20 +26,20 @@ namespace com.selredor.salvation.scene.levelselectscene
         public void OnClick()
         {
             // 播放音效
-            if (this.GetComponent<AudioSource>() != null)
+            if (GetComponent<AudioSource>() != null)
             {
                 if ((bool)GlobalManager.Instance().SaveData["sound"])
                 {
-                    this.GetComponent<AudioSource>().Play();
+                    GetComponent<AudioSource>().Play();
                 }
             }
             // Clicking the level already chosen returns early, so a second tap during the fade
             // does not start another fade.
-            if(GlobalManager.Instance().CurrentLevelID == this.LevelID)
+            if(GlobalManager.Instance().CurrentLevelID == LevelID)
             {
                 return;
             }
-            GlobalManager.Instance().CurrentLevelID = this.LevelID;
+            GlobalManager.Instance().CurrentLevelID = LevelID;
             // With no energy, the player is sent to the chapter select screen instead of the
             // level. The level ID is still recorded before this check.
             if (EnergySystem.Instance().IsEnergyEmpty())
@@ -48,7 +48,7 @@ namespace com.selredor.salvation.scene.levelselectscene
             }
             else
             {
-                Manager.Instance().TargetScene = this.SceneName;
+                Manager.Instance().TargetScene = SceneName;
             }
             Manager.Instance().FadeOut();
 
